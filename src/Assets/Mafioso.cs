@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Mafioso : MonoBehaviour
+{
+	public Vector3 target;
+	
+	public virtual void Start()
+	{
+		target = new Vector3(5, -2, -2.4f);
+	}
+	
+	public virtual void Update()
+	{
+	}
+}

@@ -1,0 +1,353 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Movement : MonoBehaviour {
+	private int state;
+	public GameObject bullet;
+	public float strength;
+	public float min_strength;
+	public float max_strength;
+	
+	public int money;
+	public int target_money;
+    private int spent;
+	public float time;
+	public float fame;
+	private bool pineapple;
+	private bool salami;
+	private bool cheese;
+	private bool mozzarella;
+	private bool oregano;
+	private bool ham;
+
+    public AudioSource audio1;
+    public AudioSource audio2;
+    public AudioSource audio3;
+    public AudioSource audio4;
+    public AudioSource audio5;
+
+    public float rushHourBuffer;
+
+    public bool paused;
+
+    // GUI
+    public guiElement[] incredientGui;
+    
+    public GUIStyle guiIconFont;
+    public GUIStyle guiIconHoverFont;
+    public GUIStyle guiTextFont;
+    
+    public Texture barBg;
+    public Texture barBg2;
+    public Texture barIncFame;
+    public Texture barIncPower;
+    public GUIStyle guiBtnActiveStyle;
+    public GUIStyle guiBtnHoverStyle;
+    public GUIStyle guiBarActiveStyle;
+    public GUIStyle pauseStyle;
+    public GUIStyle pauseSubStyle;
+
+    public Texture playIcon;
+    public Texture pauseIcon;
+	public Texture quitIcon;
+	public Texture leftIcon;
+	public Texture rightIcon;
+	public Texture buttonHighlight;
+	public Texture wishBubble;
+	bool prs;
+	bool lnch;
+
+
+	public virtual void EnableIncre(string l)
+	{
+		if (l == "Z") 		EnablePineapple();
+		if (l == "X") 		EnableSalami();
+		if (l == "C") 		EnableMozzarella();
+		if (l == "V") 		EnableHam();
+		if (l == "S") 		EnableCheese();
+		if (l == "D") 		EnableOregano();
+	}
+	
+	// ovatko kohta i alueen paikoilla sijaitsevat asiakkaat
+	public virtual bool ThereIsCustomer(int i)
+	{
+		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
+		foreach(GameObject customer_obj in customerArr) 
+		{
+			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
+			if (customer && customer.movetarget != null) 
+				if (customer_obj.transform.position.x == i) return true;
+		}
+		return false;
+	}
+	
+	// palauttaa asiakkaan kuplan värin
+	public virtual Color GetCustomerBubble(int i)
+	{
+		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
+		foreach(GameObject customer_obj in customerArr) 
+		{
+			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
+			if (customer && customer.movetarget != null)
+				if (customer_obj.transform.position.x == i) return customer.bubbleColor;
+		}
+		return Color.clear;
+	}
+	
+	public virtual bool GetCompability(string l)
+	{
+		bool t = true;
+		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
+		foreach(GameObject customer_obj in customerArr)
+		{
+			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
+			if (customer && customer.movetarget != null) {
+				if (customer_obj.transform.position.x == transform.position.x) {
+					if ((l == "Z" && customer.pineapple == t)
+    				|| (l == "X" && customer.salami == t)
+    				|| (l == "C" && customer.mozzarella == t)
+    				|| (l == "V" && customer.ham == t)
+    				|| (l == "S" && customer.cheese == t)
+    				|| (l == "D" && customer.oregano == t)) return true;
+				}
+			}
+		}
+		return false;
+	}
+	
+	public virtual bool GetCompabilityPos(string l, int o)
+	{
+		bool t = true;
+		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
+		foreach(GameObject customer_obj in customerArr)
+		{
+			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;		
+			if (customer && customer.movetarget != null) 
+				if (customer_obj.transform.position.x == o) {
+				    if ((l == "Z" && customer.pineapple == t)
+    				|| (l == "X" && customer.salami == t)
+    				|| (l == "C" && customer.mozzarella == t)
+    				|| (l == "V" && customer.ham == t)
+    				|| (l == "S" && customer.cheese == t)
+    				|| (l == "D" && customer.oregano == t)) return true;
+				}
+		}
+		return false;
+	}
+
+    public virtual bool IsDrunk(int o)
+    {
+        GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
+        foreach (GameObject customer_obj in customerArr)
+        {
+            Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
+            if (customer && customer.movetarget != null)
+                if (customer_obj.transform.position.x == o)
+                    return customer.drunk;
+        }
+        return false;
+    }
+	
+	public virtual void Start()
+    {
+        // set start parameters
+        state = 0;
+        money = 0;
+        fame = 20;
+        strength = min_strength;
+
+        pineapple = false;
+        salami = false;
+        cheese = false;
+        mozzarella = false;
+        oregano = false;
+        ham = false;
+
+        time = 150;
+        
+
+        //FIND THE CORRECT AUDIO SOURCES
+        AudioSource[] audios = this.GetComponents<AudioSource>();
+        audio1 = audios[0];
+        audio2 = audios[1];
+        audio3 = audios[2];
+        audio4 = audios[3];
+        audio5 = audios[4];
+
+        // set pause
+        paused = false;
+
+        // SET ALL GUI STYLES ACCORDINGLY TO SCREEN SIZE
+        guiTextFont.fontSize = (int)(30f * (Screen.height / 600f));
+        guiIconFont.fontSize = (int)(20f * (Screen.height / 600f));
+        guiIconHoverFont.fontSize = (int)(21f * (Screen.height / 600f));
+        guiBtnActiveStyle.fontSize = (int)(30f * (Screen.height / 600f));
+        guiBarActiveStyle.fontSize = (int)(30f * (Screen.height / 600f));
+        guiBtnHoverStyle.fontSize = (int)(21f * (Screen.height / 600f));
+        pauseStyle.fontSize = (int)(45f * (Screen.height / 600f));
+        pauseSubStyle.fontSize = (int)(25f * (Screen.height / 600f));
+
+    }
+	
+	public virtual void DisablePizza()
+	{
+		pineapple = false;
+		salami = false;
+		cheese = false;
+		mozzarella = false;
+		oregano = false;
+		ham = false;
+	}
+    
+    public virtual void MoveLeft()
+    {
+        transform.Translate(-1,0,0);
+        audio3.Play();
+    }
+
+    public virtual void MoveRight()
+    {
+        transform.Translate(1,0,0);
+        audio3.Play();
+    }
+
+    public virtual void Charge()
+    {
+        if (strength < max_strength) strength += 20 * Time.deltaTime;
+		else strength = max_strength;
+    }
+
+    public virtual void Launch()
+    {
+		GameObject clone = (GameObject)Instantiate(bullet,transform.position, transform.rotation);
+		clone.GetComponent<Rigidbody>().velocity = transform.TransformDirection(Vector3.forward*strength);
+		((Pizza)clone.GetComponent(typeof(Pizza))).speed = strength;
+		((Pizza)clone.GetComponent(typeof(Pizza))).pineapple = pineapple;
+		((Pizza)clone.GetComponent(typeof(Pizza))).salami = salami;
+		((Pizza)clone.GetComponent(typeof(Pizza))).cheese = cheese;
+		((Pizza)clone.GetComponent(typeof(Pizza))).mozzarella = mozzarella;
+		((Pizza)clone.GetComponent(typeof(Pizza))).oregano = oregano;
+		((Pizza)clone.GetComponent(typeof(Pizza))).ham = ham;
+		pineapple = false;
+		salami = false;
+		cheese = false;
+		mozzarella = false;
+		oregano = false;
+		ham = false;
+		
+		spent = 0; //reset the incredient count
+        strength = min_strength;
+    }
+			
+	public virtual void EnablePineapple()
+	{
+        audio1.Play();
+        if (!pineapple) pineapple = true;
+        else pineapple = false;	
+	}
+	
+	public virtual void EnableSalami()
+	{
+        audio1.Play();
+        if (!salami) salami = true;
+        else salami = false;	
+	}
+	
+	public virtual void EnableMozzarella()
+	{
+        audio1.Play();
+        if (!mozzarella) mozzarella = true;
+        else mozzarella = false;	
+	}
+	
+	public virtual void EnableOregano()
+	{
+        audio1.Play();
+        if (!oregano) oregano = true;
+        else oregano = false;	
+	}
+	
+	public virtual void EnableHam()
+	{
+        audio1.Play();
+        if (!ham) ham = true;
+        else ham = false;	
+	}
+	
+	public virtual void EnableCheese()
+	{
+        audio1.Play();
+        if (!cheese) cheese = true;
+        else cheese = false;	
+	}
+
+    public virtual void HandleKeys()
+    {
+		bool t = true;
+		GameObject obj = GameObject.Find("Pizza");
+		if (obj) {
+			((Pizza)obj.GetComponent(typeof(Pizza))).pineapple = pineapple;
+			((Pizza)obj.GetComponent(typeof(Pizza))).salami = salami;
+			((Pizza)obj.GetComponent(typeof(Pizza))).mozzarella = mozzarella;
+			((Pizza)obj.GetComponent(typeof(Pizza))).ham = ham;
+			((Pizza)obj.GetComponent(typeof(Pizza))).oregano = oregano;
+			((Pizza)obj.GetComponent(typeof(Pizza))).cheese = cheese;
+		}
+ 		
+		spent = 2;
+		if (pineapple == t) spent += 4;
+		if (salami == t) spent += 4;
+		if (mozzarella == t) spent += 4;
+		if (ham == t) spent += 4;
+		if (oregano == t) spent += 4;
+		if (cheese == t) spent += 4;
+
+        GameObject tex = GameObject.Find("time");
+        if(tex) ((TextMesh)tex.GetComponent(typeof(TextMesh))).text = "Time: " + Mathf.Round(time);
+        if(!GameObject.Find("mafioso(Clone)")) {
+			time -= Time.deltaTime;
+            if (money >= target_money) time = 0;    
+        }
+        
+    }
+    
+    public virtual void Pause()
+    {
+		if(!paused) {
+			paused = true;	// state variable
+			AudioListener.pause = true;		// pause all music
+		}
+		else {
+			paused = false; 
+			AudioListener.pause = false;
+		}
+    }
+
+    public virtual void Update () 
+    {
+		bool t = true;
+		if(((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 1) target_money = 1500;
+		else target_money = 1000;
+		if(Input.GetMouseButtonUp(0) == t && prs == t) {
+			if(!lnch) {
+			prs = false;
+			lnch = true;
+			Launch();
+			}
+		}
+		//is on the rush hour, update event handler
+		bool show = (((HandleEvent)GameObject.Find("cutscenebars").GetComponent(typeof(HandleEvent))).GetState() == 7);
+		if(!(time <= 0) || show) {	// if not the rush hour, handle the moving
+			if(!paused) {
+				HandleKeys();
+				if(!(fame >= 0)) fame = 0;
+				if(!(fame <= 100)) fame = 100;
+			}
+		} else {
+			int a = 5;
+			Vector3 v = transform.position;
+			v.x = a;
+			transform.position = v;
+		}
+    }
+}
