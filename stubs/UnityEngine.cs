@@ -296,6 +296,8 @@ namespace UnityEngine
 	{
 		static System.Random source = new System.Random();
 
+		public static void InitState(int seed) { source = new System.Random(seed); }
+
 		public static float value { get { return (float)source.NextDouble(); } }
 
 		public static int Range(int min, int max) { return source.Next(min, max); }

@@ -48,12 +48,25 @@ public class Customer : MonoBehaviour
 		if (oregano == yes) incre += 1;
 		ham = randomBoolean();
 		if (ham == yes) incre += 1;
+		givemoney = (int)(2 + 4 * incre);
 
 		if (((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 2) maxwait = 3 + incre; else maxwait = 5 + incre; 
 		happy = 0;
 		waiting = 0;
 		goaway_buffer = 1;
 		GetComponent<Renderer>().material.color = new Color32(((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), ((byte)255));
+	}
+
+	public virtual void Update()
+	{
+		if (((Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement))).paused) return;
+		Move();
+		if (onposition) waiting += Time.deltaTime;
+		if (happy == 0 && !(waiting <= maxwait + 20)){
+			happy = 1;
+			GoBack();
+			}
+		if (happy != 0) goaway_buffer -= Time.deltaTime;
 	}
 
 	public virtual bool randomBoolean()

@@ -201,12 +201,14 @@ public class Movement : MonoBehaviour {
     
     public virtual void MoveLeft()
     {
+        if (transform.position.x <= 3) return;
         transform.Translate(-1,0,0);
         audio3.Play();
     }
 
     public virtual void MoveRight()
     {
+        if (transform.position.x >= 7) return;
         transform.Translate(1,0,0);
         audio3.Play();
     }
@@ -284,6 +286,10 @@ public class Movement : MonoBehaviour {
     public virtual void HandleKeys()
     {
 		bool t = true;
+		if (Input.GetKeyDown("left")) MoveLeft();
+		if (Input.GetKeyDown("right")) MoveRight();
+		foreach (guiElement e in incredientGui)
+			if (Input.GetKeyDown(e.letter.ToLower())) EnableIncre(e.letter);
 		GameObject obj = GameObject.Find("Pizza");
 		if (obj) {
 			((Pizza)obj.GetComponent(typeof(Pizza))).pineapple = pineapple;
@@ -335,6 +341,8 @@ public class Movement : MonoBehaviour {
 			Launch();
 			}
 		}
+		if (Input.GetKeyDown("escape")) Pause();
+		if (!paused) rushHourBuffer -= Time.deltaTime;
 		//is on the rush hour, update event handler
 		bool show = (((HandleEvent)GameObject.Find("cutscenebars").GetComponent(typeof(HandleEvent))).GetState() == 7);
 		if(!(time <= 0) || show) {	// if not the rush hour, handle the moving
@@ -349,5 +357,70 @@ public class Movement : MonoBehaviour {
 			v.x = a;
 			transform.position = v;
 		}
+    }
+
+    public virtual void OnGUI()
+    {
+		bool t = true;
+		float w = Screen.width / 10f;
+		float h = Screen.height / 10f;
+		GUI.Label(new Rect(w / 4, h / 4, w * 4, h), "$" + money + " / $" + target_money, guiTextFont);
+		GUI.Label(new Rect(w * 6, h / 4, w * 3, h), "Time: " + Mathf.Round(time), guiTextFont);
+		GUI.DrawTexture(new Rect(w / 4, h * 1.25f, w * 3, h / 3), barBg);
+		GUI.DrawTexture(new Rect(w / 4, h * 1.25f, w * 3 * fame / 100, h / 3), barIncFame);
+
+		// held to charge; letting go throws in Update
+		Rect r = new Rect(w * 3, h * 7.5f, w * 4, h / 2);
+		if (!paused && GUI.RepeatButton(r, "POWER", guiBarActiveStyle)) {
+			prs = true;
+			lnch = false;
+			Charge();
+		}
+		GUI.DrawTexture(r, barBg2);
+		r.width = r.width * (strength - min_strength) / (max_strength - min_strength);
+		GUI.DrawTexture(r, barIncPower);
+
+		r = new Rect(w, h * 8.5f, w, h);
+		GUI.DrawTexture(r, leftIcon);
+		if (!paused && GUI.Button(r, string.Empty, guiIconFont)) MoveLeft();
+		foreach (guiElement e in incredientGui) {
+			r.x = r.x + w;
+			bool on = (e.letter == "Z" && pineapple == t) || (e.letter == "X" && salami == t) || (e.letter == "C" && mozzarella == t)
+				|| (e.letter == "V" && ham == t) || (e.letter == "S" && cheese == t) || (e.letter == "D" && oregano == t);
+			if (GetCompability(e.letter)) GUI.DrawTexture(r, buttonHighlight);
+			GUI.DrawTexture(r, e.texture);
+			if (!paused && GUI.Button(r, e.letter, on ? guiBtnActiveStyle : guiIconFont)) EnableIncre(e.letter);
+		}
+		r.x = r.x + w;
+		GUI.DrawTexture(r, rightIcon);
+		if (!paused && GUI.Button(r, string.Empty, guiIconFont)) MoveRight();
+
+		// the wishes as the player sees the tables: the one in front in the middle
+		for (int i = 3; i <= 7; i++)
+			if (ThereIsCustomer(i)) {
+				r = new Rect(Screen.width / 2 + (i - transform.position.x - 0.5f) * w * 2, h * 2, w * 2, h * 2);
+				GUI.color = GetCustomerBubble(i);
+				GUI.DrawTexture(r, wishBubble);
+				GUI.color = Color.white;
+				for (int k = 0; k < incredientGui.Length; k++)
+					if (GetCompabilityPos(incredientGui[k].letter, i))
+						GUI.DrawTexture(new Rect(r.x + (k % 3) * r.width / 3, r.y + (k / 3) * r.height / 2, r.width / 3, r.height / 2), IsDrunk(i) ? incredientGui[k].fuzzyTexture : incredientGui[k].texture);
+			}
+
+		r = new Rect(w * 9, h / 4, w * 0.75f, h);
+		GUI.DrawTexture(r, paused ? playIcon : pauseIcon);
+		if (GUI.Button(r, string.Empty, guiIconFont)) Pause();
+		if (paused) {
+			GUI.Label(new Rect(0, h * 3, Screen.width, h * 1.5f), "PAUSED", pauseStyle);
+			GUI.Label(new Rect(0, h * 4.5f, Screen.width, h), "ESCAPE or the play button resumes", pauseSubStyle);
+			r = new Rect(w * 4.5f, h * 5.5f, w, h);
+			GUI.DrawTexture(r, quitIcon);
+			if (GUI.Button(r, string.Empty, guiIconFont)) {
+				Pause();
+				((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).Loading();
+				Application.LoadLevel("menu");
+			}
+		}
+		if (rushHourBuffer > 0) GUI.Label(new Rect(0, h * 6, Screen.width, h), "RUSH HOUR", pauseStyle);
     }
 }

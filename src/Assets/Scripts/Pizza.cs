@@ -42,4 +42,26 @@ public class Pizza : MonoBehaviour {
         audio1.Play();
 		}
     }
+
+    // a launched pizza is received by the waiting customer at its table
+    public virtual void Update ()
+    {
+		bool t = true;
+		if (!(speed > 0)) return;
+		foreach (GameObject customer_obj in GameObject.FindGameObjectsWithTag("Asiakas"))
+		{
+			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
+			if (customer && customer.onposition && customer.happy == 0 && customer_obj.transform.position.x == transform.position.x && !(transform.position.z < customer_obj.transform.position.z)) {
+				if (customer.pineapple == pineapple && customer.salami == salami && customer.cheese == cheese
+				&& customer.mozzarella == mozzarella && customer.oregano == oregano && customer.ham == ham) customer.happy = 2;
+				else customer.happy = 1;
+				customer.GoBack();
+				if (playsounds == t) audio2.Play();
+				Destroy(gameObject);
+				return;
+			}
+		}
+		disappear--;
+		if (disappear <= 0) Destroy(gameObject);
+    }
 }
