@@ -63,4 +63,26 @@ public class RoundTests
 		Play.Click("", 1);
 		Assert.Contains("== menu", Play.Run("wait 0.1"));
 	}
+
+	[Fact]
+	public void MoneyReachingTheTargetBringsTheHitmanAndWins()
+	{
+		Play.Game("MEDIUM");
+		Play.Movement().money = 1000;
+		Play.Run("wait 1");
+		Assert.False(GameObject.Find("mafioso(Clone)"));
+		Play.Movement().money = 1500;
+		Play.Run("wait 1");
+		Assert.True(GameObject.Find("mafioso(Clone)"));
+		Assert.Contains("== win", Play.Run("wait 4"));
+	}
+
+	[Fact]
+	public void TheClockRunningOutShortOfTheTargetEndsInGameOver()
+	{
+		Play.Game("EASY");
+		Play.Run("wait 150");
+		Assert.True(GameObject.Find("mafioso(Clone)"));
+		Assert.Contains("label \"GAME OVER\"", Play.Run("wait 5"));
+	}
 }

@@ -19,6 +19,31 @@ public class HandleEvent : MonoBehaviour
 		truwin = false;
 	}
 	
+	// the round is over: the hitman walks in to collect, then the round is won or lost
+	public virtual void Update()
+	{
+		var movement = (Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement));
+		if (state == 0 && movement.time <= 0){
+			state = 1;
+			Instantiate(mafioso, GameObject.Find("Asiakkaat").transform.position, mafioso.transform.rotation);
+			}
+		var mafiosoObject = GameObject.Find("mafioso(Clone)");
+		if (state == 1 && mafiosoObject.transform.position == ((Mafioso)mafiosoObject.GetComponent(typeof(Mafioso))).target){
+			state = 2;
+			buffer = 2;
+			}
+		if (state == 2)
+			if (!(buffer <= 0))
+			buffer -= Time.deltaTime;
+			else{
+			state = 3;
+			win = movement.money >= movement.target_money;
+			((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).Loading();
+			if (win) Application.LoadLevel("win");
+			else Application.LoadLevel("lose");
+			}
+	}
+
 	public virtual int GetState()
 	{
 		return state;

@@ -12,5 +12,6 @@ public class Mafioso : MonoBehaviour
 	
 	public virtual void Update()
 	{
+		transform.position = Vector3.MoveTowards(transform.position, target, 3 * Time.deltaTime);
 	}
 }
