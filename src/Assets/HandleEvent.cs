@@ -27,10 +27,12 @@ public class HandleEvent : MonoBehaviour
 			state = 1;
 			Instantiate(mafioso, GameObject.Find("Asiakkaat").transform.position, mafioso.transform.rotation);
 			}
-		var mafiosoObject = GameObject.Find("mafioso(Clone)");
-		if (state == 1 && mafiosoObject.transform.position == ((Mafioso)mafiosoObject.GetComponent(typeof(Mafioso))).target){
-			state = 2;
-			buffer = 2;
+		if (state == 1){
+			var mafiosoObject = GameObject.Find("mafioso(Clone)");
+			if (mafiosoObject.transform.position == ((Mafioso)mafiosoObject.GetComponent(typeof(Mafioso))).target){
+				state = 2;
+				buffer = 2;
+				}
 			}
 		if (state == 2)
 			if (!(buffer <= 0))
