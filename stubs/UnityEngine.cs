@@ -25,7 +25,7 @@ namespace UnityEngine
 			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			foreach (MonoBehaviour b in Host.Behaviours(copy.GetComponentsInChildren(typeof(Transform)).Select(t => t.gameObject))) Host.Call(b, "Awake");
+			foreach (MonoBehaviour b in Host.Behaviours(copy.Tree())) Host.Call(b, "Awake");
 			return copy;
 		}
 	}
@@ -70,6 +70,9 @@ namespace UnityEngine
 		{
 			return components.Where(type.IsInstanceOfType).Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren(type))).ToArray();
 		}
+
+		// the object and every object below it
+		internal IEnumerable<GameObject> Tree() { return GetComponentsInChildren(typeof(Transform)).Select(t => t.gameObject); }
 
 		internal GameObject Clone()
 		{
@@ -372,7 +375,7 @@ namespace UnityEngine
 		// a prefab is not in the level: Find does not see it and no script runs on it
 		public static GameObject Prefab(GameObject o)
 		{
-			foreach (Component t in o.GetComponentsInChildren(typeof(Transform))) scene.Remove(t.gameObject);
+			foreach (GameObject part in o.Tree()) scene.Remove(part);
 			return o;
 		}
 
@@ -446,11 +449,11 @@ namespace UnityEngine
 
 		static void Gone(GameObject o)
 		{
-			foreach (Component t in o.GetComponentsInChildren(typeof(Transform)))
+			foreach (GameObject part in o.Tree())
 			{
-				scene.Remove(t.gameObject);
-				t.gameObject.destroyed = true;
-				t.gameObject.components.ForEach(c => c.destroyed = true);
+				scene.Remove(part);
+				part.destroyed = true;
+				part.components.ForEach(c => c.destroyed = true);
 			}
 		}
 	}
