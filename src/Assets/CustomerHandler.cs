@@ -35,7 +35,7 @@ public class CustomerHandler : MonoBehaviour
 			customer_buffer -= Time.deltaTime;
 			}
 		else{
-			float maxCount = ((((Movement)cameraObject.GetComponent(typeof(Movement))).fame / 100) * UnityScript.Lang.Extensions.get_length(tables));
+			float maxCount = ((((Movement)cameraObject.GetComponent(typeof(Movement))).fame / 100) * tables.Length);
 			maxCount = Mathf.Floor(maxCount);
 			var count = UnityEngine.Random.Range(1f, maxCount);
 			if (UnityEngine.Random.Range(0,20) == 0 && rushCounter == 0){
@@ -46,12 +46,12 @@ public class CustomerHandler : MonoBehaviour
 			if(rushCounter > 0) rushCounter--;
 			for(;count > 0;count -= 1){
 				var freeTables = new List<Vector3>();
-				for(var i = 0;i < UnityScript.Lang.Extensions.get_length(tables);i++){
+				for(var i = 0;i < tables.Length;i++){
 					var free = true;
 					var cs = GameObject.FindGameObjectsWithTag("Asiakas");
 
 					foreach(var c in cs){
-						if (c.GetComponent(typeof(Customer)) && !Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((Customer)c.GetComponent(typeof(Customer))).movetarget, null))
+						if (c.GetComponent(typeof(Customer)) && ((Customer)c.GetComponent(typeof(Customer))).movetarget != null)
 						{
 							var target = ((Customer)c.GetComponent(typeof(Customer))).movetarget;
 							var table = tables[i];

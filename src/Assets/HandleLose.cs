@@ -14,8 +14,8 @@ public class HandleLose : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		titleStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(85f * (Screen.height / 600f));
-		buttonStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(35f * (Screen.height / 600f));
+		titleStyle.fontSize = (int)(85f * (Screen.height / 600f));
+		buttonStyle.fontSize = (int)(35f * (Screen.height / 600f));
 		GUI.Label(new Rect(0, 0, Screen.width, (Screen.height / 2)), "GAME OVER", titleStyle);
 		if (!(buffer > 0))
 		{

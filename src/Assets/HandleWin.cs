@@ -15,8 +15,8 @@ public class HandleWin : MonoBehaviour
 	{
 		state = 0;
 		buffer = 1;
-		topStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(65f * (Screen.height / 600f));
-		bottomStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(85f * (Screen.height / 600f));
+		topStyle.fontSize = (int)(65f * (Screen.height / 600f));
+		bottomStyle.fontSize = (int)(85f * (Screen.height / 600f));
 	}
 	
 	public virtual void OnGUI()
@@ -49,7 +49,7 @@ public class HandleWin : MonoBehaviour
 				buffer = 5;
 				}
 				else
-					if (state < UnityScript.Lang.Extensions.get_length(screens)){
+					if (state < screens.Length){
 					topText = ((TextMesh)(((Component)screens[state].transform.GetChild(0)).GetComponent(typeof(TextMesh)))).text;
 					bottomText = ((TextMesh)(((Component)screens[state].transform.GetChild(1)).GetComponent(typeof(TextMesh)))).text;
 

@@ -20,9 +20,9 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		titleStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(50f * (Screen.height / 600f));
-		buttonStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(30f * (Screen.height / 600f));
-		textStyle.fontSize = UnityScript.Lang.UnityBuiltins.parseInt(35f * (Screen.height / 600f));
+		titleStyle.fontSize = (int)(50f * (Screen.height / 600f));
+		buttonStyle.fontSize = (int)(30f * (Screen.height / 600f));
+		textStyle.fontSize = (int)(35f * (Screen.height / 600f));
 		((AudioSource)(GetComponent(typeof(AudioSource)))).Play();
 	}
 	
@@ -63,14 +63,14 @@ public class MainMenu : MonoBehaviour
 		}
 		Rect buttonRect;
 		if(state == 2){
-			if (page < UnityScript.Lang.Extensions.get_length(helpPagesMobile) && page >= 0) GUI.Label(new Rect(0, 0, Screen.width, (Screen.height / 5)), (page + 1) + "/" + UnityScript.Lang.Extensions.get_length(helpPagesMobile) + ": " + helpPagesMobile[page].title, textStyle);
-			if (page < UnityScript.Lang.Extensions.get_length(helpPagesMobile) && page >= 0) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), helpPagesMobile[page].picture);
+			if (page < helpPagesMobile.Length && page >= 0) GUI.Label(new Rect(0, 0, Screen.width, (Screen.height / 5)), (page + 1) + "/" + helpPagesMobile.Length + ": " + helpPagesMobile[page].title, textStyle);
+			if (page < helpPagesMobile.Length && page >= 0) GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), helpPagesMobile[page].picture);
 			buttonRect = new Rect((Screen.width / 5), (Screen.height / 1.3f), Screen.width*0.072916664f, Screen.height*0.11666667f);
 			if (page > 0){
 				if (GUI.Button(buttonRect, string.Empty, pageStyle)) page--;
 				GUI.DrawTexture(buttonRect, leftIcon);
 			}
-			if (page < (UnityScript.Lang.Extensions.get_length(helpPagesMobile) - 1)){
+			if (page < (helpPagesMobile.Length - 1)){
 				buttonRect.x = (Screen.width / 5) * 4;
 				if (GUI.Button(buttonRect, string.Empty, pageStyle)) page++;
 				GUI.DrawTexture(buttonRect, rightIcon);
