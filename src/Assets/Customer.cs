@@ -35,19 +35,18 @@ public class Customer : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		var yes = true;
 		pineapple = randomBoolean();
-		if (pineapple == yes) incre += 1;
+		if (pineapple) incre += 1;
 		salami = randomBoolean();
-		if (salami == yes) incre += 1;
+		if (salami) incre += 1;
 		cheese = randomBoolean();
-		if (cheese == yes) incre += 1;
+		if (cheese) incre += 1;
 		mozzarella = randomBoolean();
-		if (mozzarella == yes) incre += 1;
+		if (mozzarella) incre += 1;
 		oregano = randomBoolean();
-		if (oregano == yes) incre += 1;
+		if (oregano) incre += 1;
 		ham = randomBoolean();
-		if (ham == yes) incre += 1;
+		if (ham) incre += 1;
 		givemoney = (int)(2 + 4 * incre);
 
 		if (((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 2) maxwait = 3 + incre; else maxwait = 5 + incre; 
@@ -92,16 +91,15 @@ public class Customer : MonoBehaviour
 
 	public virtual void Move()
 	{
-		var yes = true;
 		movetarget.y = transform.position.y;
 		Color skinColor;
 		if (GetComponent<Renderer>().material.mainTexture == null){
 			skinColor = GetComponent<Renderer>().material.color;
-			if (drunk == yes){
+			if (drunk){
 				GetComponent<Renderer>().material.mainTexture = drunkSkin;
 				GetComponent<Renderer>().material.color = skinColor;
 				}
-			if (doesntPay == yes){
+			if (doesntPay){
 				GetComponent<Renderer>().material.mainTexture = poorSkin;
 				GetComponent<Renderer>().material.color = Color.white;
 				} 
@@ -112,7 +110,7 @@ public class Customer : MonoBehaviour
 		if(!onposition){
 			showwish = false;
 			transform.position = Vector3.MoveTowards(transform.position, movetarget, 3 * Time.deltaTime);
-			if (drunk == yes && happy == 0){
+			if (drunk && happy == 0){
 				if (!(drunkBuffer <= 0))
 				drunkBuffer -= Time.deltaTime;
 				else{
@@ -136,7 +134,6 @@ public class Customer : MonoBehaviour
 
 	public virtual void GoBack()
 	{
-		var yes = true;
 		var children = gameObject.GetComponentsInChildren(typeof(Transform));
 
 		onposition = false;
@@ -153,11 +150,11 @@ public class Customer : MonoBehaviour
 
 		int tip;
 		GameObject popupObject;
-		if (happy == 1 || doesntPay == yes){
+		if (happy == 1 || doesntPay){
 			if (!(waiting <= maxwait + 20)){
 			if (((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty != 0) fameChange = -1; 
-			if (drunk == yes) fameChange -= 10;}
-			else if (doesntPay == yes) fameChange = 10; 
+			if (drunk) fameChange -= 10;}
+			else if (doesntPay) fameChange = 10; 
 	 		((Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement))).fame = ((Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement))).fame + fameChange;
 			popupObject = (GameObject)Instantiate(popup, transform.position, transform.rotation);
 			((Popup)popupObject.GetComponent(typeof(Popup))).pay = 0;

@@ -24,13 +24,12 @@ public class CustomerHandler : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var yes = true;
 		var cameraObject = GameObject.Find("Main Camera");
 
 		if (!(((Movement)cameraObject.GetComponent(typeof(Movement))).time >= 1))
 			adding = false;
 
-		if (adding == yes && !((Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement))).paused)
+		if (adding && !((Movement)GameObject.Find("Main Camera").GetComponent(typeof(Movement))).paused)
 		if (!(customer_buffer <= 0)){
 			customer_buffer -= Time.deltaTime;
 			}
@@ -63,7 +62,7 @@ public class CustomerHandler : MonoBehaviour
 							free = true;
 						}
 					}
-					if (free == yes){
+					if (free){
 						freeTables.Add(tables[i]);
 					}
 				}

@@ -96,19 +96,18 @@ public class Movement : MonoBehaviour {
 	
 	public virtual bool GetCompability(string l)
 	{
-		bool t = true;
 		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
 		foreach(GameObject customer_obj in customerArr)
 		{
 			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;
 			if (customer && customer.movetarget != null) {
 				if (customer_obj.transform.position.x == transform.position.x) {
-					if ((l == "Z" && customer.pineapple == t)
-    				|| (l == "X" && customer.salami == t)
-    				|| (l == "C" && customer.mozzarella == t)
-    				|| (l == "V" && customer.ham == t)
-    				|| (l == "S" && customer.cheese == t)
-    				|| (l == "D" && customer.oregano == t)) return true;
+					if ((l == "Z" && customer.pineapple)
+    				|| (l == "X" && customer.salami)
+    				|| (l == "C" && customer.mozzarella)
+    				|| (l == "V" && customer.ham)
+    				|| (l == "S" && customer.cheese)
+    				|| (l == "D" && customer.oregano)) return true;
 				}
 			}
 		}
@@ -117,19 +116,18 @@ public class Movement : MonoBehaviour {
 	
 	public virtual bool GetCompabilityPos(string l, int o)
 	{
-		bool t = true;
 		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
 		foreach(GameObject customer_obj in customerArr)
 		{
 			Customer customer = customer_obj.GetComponent(typeof(Customer)) as Customer;		
 			if (customer && customer.movetarget != null) 
 				if (customer_obj.transform.position.x == o) {
-				    if ((l == "Z" && customer.pineapple == t)
-    				|| (l == "X" && customer.salami == t)
-    				|| (l == "C" && customer.mozzarella == t)
-    				|| (l == "V" && customer.ham == t)
-    				|| (l == "S" && customer.cheese == t)
-    				|| (l == "D" && customer.oregano == t)) return true;
+				    if ((l == "Z" && customer.pineapple)
+    				|| (l == "X" && customer.salami)
+    				|| (l == "C" && customer.mozzarella)
+    				|| (l == "V" && customer.ham)
+    				|| (l == "S" && customer.cheese)
+    				|| (l == "D" && customer.oregano)) return true;
 				}
 		}
 		return false;
@@ -285,7 +283,6 @@ public class Movement : MonoBehaviour {
 
     public virtual void HandleKeys()
     {
-		bool t = true;
 		if (Input.GetKeyDown("left")) MoveLeft();
 		if (Input.GetKeyDown("right")) MoveRight();
 		foreach (guiElement e in incredientGui)
@@ -301,12 +298,12 @@ public class Movement : MonoBehaviour {
 		}
  		
 		spent = 2;
-		if (pineapple == t) spent += 4;
-		if (salami == t) spent += 4;
-		if (mozzarella == t) spent += 4;
-		if (ham == t) spent += 4;
-		if (oregano == t) spent += 4;
-		if (cheese == t) spent += 4;
+		if (pineapple) spent += 4;
+		if (salami) spent += 4;
+		if (mozzarella) spent += 4;
+		if (ham) spent += 4;
+		if (oregano) spent += 4;
+		if (cheese) spent += 4;
 
         GameObject tex = GameObject.Find("time");
         if(tex) ((TextMesh)tex.GetComponent(typeof(TextMesh))).text = "Time: " + Mathf.Round(time);
@@ -331,10 +328,9 @@ public class Movement : MonoBehaviour {
 
     public virtual void Update () 
     {
-		bool t = true;
 		if(((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 1) target_money = 1500;
 		else target_money = 1000;
-		if(Input.GetMouseButtonUp(0) == t && prs == t) {
+		if(Input.GetMouseButtonUp(0) && prs) {
 			if(!lnch) {
 			prs = false;
 			lnch = true;
@@ -361,7 +357,6 @@ public class Movement : MonoBehaviour {
 
     public virtual void OnGUI()
     {
-		bool t = true;
 		float w = Screen.width / 10f;
 		float h = Screen.height / 10f;
 		GUI.Label(new Rect(w / 4, h / 4, w * 4, h), "$" + money + " / $" + target_money, guiTextFont);
@@ -385,8 +380,8 @@ public class Movement : MonoBehaviour {
 		if (!paused && GUI.Button(r, string.Empty, guiIconFont)) MoveLeft();
 		foreach (guiElement e in incredientGui) {
 			r.x = r.x + w;
-			bool on = (e.letter == "Z" && pineapple == t) || (e.letter == "X" && salami == t) || (e.letter == "C" && mozzarella == t)
-				|| (e.letter == "V" && ham == t) || (e.letter == "S" && cheese == t) || (e.letter == "D" && oregano == t);
+			bool on = (e.letter == "Z" && pineapple) || (e.letter == "X" && salami) || (e.letter == "C" && mozzarella)
+				|| (e.letter == "V" && ham) || (e.letter == "S" && cheese) || (e.letter == "D" && oregano);
 			if (GetCompability(e.letter)) GUI.DrawTexture(r, buttonHighlight);
 			GUI.DrawTexture(r, e.texture);
 			if (!paused && GUI.Button(r, e.letter, on ? guiBtnActiveStyle : guiIconFont)) EnableIncre(e.letter);

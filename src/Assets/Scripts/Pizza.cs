@@ -25,7 +25,6 @@ public class Pizza : MonoBehaviour {
 
     public virtual void Start ()
     {
-		bool t = true;
         // SET DEFAULT
         collided = false;
         received = false;
@@ -33,7 +32,7 @@ public class Pizza : MonoBehaviour {
 
         disappear = 100;
 		
-		if(playsounds == t) {
+		if(playsounds) {
         AudioSource[] audios = this.GetComponents<AudioSource>();
         audio1 = audios[0];
         audio2 = audios[1];
@@ -46,7 +45,6 @@ public class Pizza : MonoBehaviour {
     // a launched pizza is received by the waiting customer at its table
     public virtual void Update ()
     {
-		bool t = true;
 		if (!(speed > 0)) return;
 		foreach (GameObject customer_obj in GameObject.FindGameObjectsWithTag("Asiakas"))
 		{
@@ -56,7 +54,7 @@ public class Pizza : MonoBehaviour {
 				&& customer.mozzarella == mozzarella && customer.oregano == oregano && customer.ham == ham) customer.happy = 2;
 				else customer.happy = 1;
 				customer.GoBack();
-				if (playsounds == t) audio2.Play();
+				if (playsounds) audio2.Play();
 				Destroy(gameObject);
 				return;
 			}

@@ -24,15 +24,14 @@ public class ResponsiveIntroFonts : MonoBehaviour {
 	
 	public virtual void OnGUI()
 	{
-		bool t = true;
-		if(drawBars == t) {
-		if(fullFade == t) GUI.DrawTexture(new Rect(0, 0,Screen.width, Screen.height), fade);
+		if(drawBars) {
+		if(fullFade) GUI.DrawTexture(new Rect(0, 0,Screen.width, Screen.height), fade);
 		else {
 			GUI.DrawTexture(new Rect(0, 0,Screen.width, Screen.height/6), fade);
 			GUI.DrawTexture(new Rect(0, Screen.height-Screen.height/6,Screen.width, Screen.height/6), fade);
 		}
 		}
 		
-		if(drawText == t) GUI.Label(new Rect(0, Screen.height-Screen.height/6,Screen.width, Screen.height/6), ((GUIText)GameObject.Find("line").GetComponent(typeof(GUIText))).text, subtitleStyle);
+		if(drawText) GUI.Label(new Rect(0, Screen.height-Screen.height/6,Screen.width, Screen.height/6), ((GUIText)GameObject.Find("line").GetComponent(typeof(GUIText))).text, subtitleStyle);
 	}
 }

@@ -44,10 +44,9 @@ public class SceneShifter : MonoBehaviour {
 	
 	public virtual void OnGUI()
 	{
-		bool t = true;
-		if(fullFade == t)
+		if(fullFade)
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fade);
-		if(loading == t) {
+		if(loading) {
 			GUI.Label(new Rect(0,0, Screen.width, Screen.height), "LOADING...", loadStyle);
 		}
 	}
