@@ -20,7 +20,7 @@ public class Customer : MonoBehaviour
 	private float waiting;
 	public GameObject popup;
 	
-	private float incre;
+	private float ingredients;
 	private float maxwait;
 
 	public bool drunk = false;
@@ -36,20 +36,20 @@ public class Customer : MonoBehaviour
 	public virtual void Start()
 	{
 		pineapple = randomBoolean();
-		if (pineapple) incre += 1;
+		if (pineapple) ingredients += 1;
 		salami = randomBoolean();
-		if (salami) incre += 1;
+		if (salami) ingredients += 1;
 		cheese = randomBoolean();
-		if (cheese) incre += 1;
+		if (cheese) ingredients += 1;
 		mozzarella = randomBoolean();
-		if (mozzarella) incre += 1;
+		if (mozzarella) ingredients += 1;
 		oregano = randomBoolean();
-		if (oregano) incre += 1;
+		if (oregano) ingredients += 1;
 		ham = randomBoolean();
-		if (ham) incre += 1;
-		givemoney = (int)(2 + 4 * incre);
+		if (ham) ingredients += 1;
+		givemoney = (int)(2 + 4 * ingredients);
 
-		if (((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 2) maxwait = 3 + incre; else maxwait = 5 + incre; 
+		if (((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 2) maxwait = 3 + ingredients; else maxwait = 5 + ingredients; 
 		happy = 0;
 		waiting = 0;
 		goaway_buffer = 1;

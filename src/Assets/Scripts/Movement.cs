@@ -54,11 +54,11 @@ public class Movement : MonoBehaviour {
 	public Texture rightIcon;
 	public Texture buttonHighlight;
 	public Texture wishBubble;
-	bool prs;
-	bool lnch;
+	bool pressed;
+	bool launched;
 
 
-	public virtual void EnableIncre(string l)
+	public virtual void EnableIngredient(string l)
 	{
 		if (l == "Z") 		EnablePineapple();
 		if (l == "X") 		EnableSalami();
@@ -94,7 +94,7 @@ public class Movement : MonoBehaviour {
 		return Color.clear;
 	}
 	
-	public virtual bool GetCompability(string l)
+	public virtual bool GetCompatibility(string l)
 	{
 		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
 		foreach(GameObject customer_obj in customerArr)
@@ -114,7 +114,7 @@ public class Movement : MonoBehaviour {
 		return false;
 	}
 	
-	public virtual bool GetCompabilityPos(string l, int o)
+	public virtual bool GetCompatibilityPos(string l, int o)
 	{
 		GameObject[] customerArr = GameObject.FindGameObjectsWithTag("Asiakas");
 		foreach(GameObject customer_obj in customerArr)
@@ -286,7 +286,7 @@ public class Movement : MonoBehaviour {
 		if (Input.GetKeyDown("left")) MoveLeft();
 		if (Input.GetKeyDown("right")) MoveRight();
 		foreach (guiElement e in incredientGui)
-			if (Input.GetKeyDown(e.letter.ToLower())) EnableIncre(e.letter);
+			if (Input.GetKeyDown(e.letter.ToLower())) EnableIngredient(e.letter);
 		GameObject obj = GameObject.Find("Pizza");
 		if (obj) {
 			((Pizza)obj.GetComponent(typeof(Pizza))).pineapple = pineapple;
@@ -305,8 +305,8 @@ public class Movement : MonoBehaviour {
 		if (oregano) spent += 4;
 		if (cheese) spent += 4;
 
-        GameObject tex = GameObject.Find("time");
-        if(tex) ((TextMesh)tex.GetComponent(typeof(TextMesh))).text = "Time: " + Mathf.Round(time);
+        GameObject timeText = GameObject.Find("time");
+        if(timeText) ((TextMesh)timeText.GetComponent(typeof(TextMesh))).text = "Time: " + Mathf.Round(time);
         if(!GameObject.Find("mafioso(Clone)")) {
 			time -= Time.deltaTime;
             if (money >= target_money) time = 0;    
@@ -330,10 +330,10 @@ public class Movement : MonoBehaviour {
     {
 		if(((SceneShifter)GameObject.Find("sceneShifter").GetComponent(typeof(SceneShifter))).difficulty == 1) target_money = 1500;
 		else target_money = 1000;
-		if(Input.GetMouseButtonUp(0) && prs) {
-			if(!lnch) {
-			prs = false;
-			lnch = true;
+		if(Input.GetMouseButtonUp(0) && pressed) {
+			if(!launched) {
+			pressed = false;
+			launched = true;
 			Launch();
 			}
 		}
@@ -367,8 +367,8 @@ public class Movement : MonoBehaviour {
 		// held to charge; letting go throws in Update
 		Rect r = new Rect(w * 3, h * 7.5f, w * 4, h / 2);
 		if (!paused && GUI.RepeatButton(r, "POWER", guiBarActiveStyle)) {
-			prs = true;
-			lnch = false;
+			pressed = true;
+			launched = false;
 			Charge();
 		}
 		GUI.DrawTexture(r, barBg2);
@@ -382,9 +382,9 @@ public class Movement : MonoBehaviour {
 			r.x = r.x + w;
 			bool on = (e.letter == "Z" && pineapple) || (e.letter == "X" && salami) || (e.letter == "C" && mozzarella)
 				|| (e.letter == "V" && ham) || (e.letter == "S" && cheese) || (e.letter == "D" && oregano);
-			if (GetCompability(e.letter)) GUI.DrawTexture(r, buttonHighlight);
+			if (GetCompatibility(e.letter)) GUI.DrawTexture(r, buttonHighlight);
 			GUI.DrawTexture(r, e.texture);
-			if (!paused && GUI.Button(r, e.letter, on ? guiBtnActiveStyle : guiIconFont)) EnableIncre(e.letter);
+			if (!paused && GUI.Button(r, e.letter, on ? guiBtnActiveStyle : guiIconFont)) EnableIngredient(e.letter);
 		}
 		r.x = r.x + w;
 		GUI.DrawTexture(r, rightIcon);
@@ -398,7 +398,7 @@ public class Movement : MonoBehaviour {
 				GUI.DrawTexture(r, wishBubble);
 				GUI.color = Color.white;
 				for (int k = 0; k < incredientGui.Length; k++)
-					if (GetCompabilityPos(incredientGui[k].letter, i))
+					if (GetCompatibilityPos(incredientGui[k].letter, i))
 						GUI.DrawTexture(new Rect(r.x + (k % 3) * r.width / 3, r.y + (k / 3) * r.height / 2, r.width / 3, r.height / 2), IsDrunk(i) ? incredientGui[k].fuzzyTexture : incredientGui[k].texture);
 			}
 
