@@ -53,7 +53,7 @@ public class Customer : MonoBehaviour
 		happy = 0;
 		waiting = 0;
 		goaway_buffer = 1;
-		GetComponent<Renderer>().material.color = new Color32(((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), ((byte)255));
+		GetComponent<Renderer>().material.color = new Color32(((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), ((byte)UnityEngine.Random.Range(0,255)), 255);
 	}
 
 	public virtual void Update()

@@ -50,8 +50,8 @@ public class HandleWin : MonoBehaviour
 				}
 				else
 					if (state < screens.Length){
-					topText = ((TextMesh)(((Component)screens[state].transform.GetChild(0)).GetComponent(typeof(TextMesh)))).text;
-					bottomText = ((TextMesh)(((Component)screens[state].transform.GetChild(1)).GetComponent(typeof(TextMesh)))).text;
+					topText = ((TextMesh)(screens[state].transform.GetChild(0).GetComponent(typeof(TextMesh)))).text;
+					bottomText = ((TextMesh)(screens[state].transform.GetChild(1).GetComponent(typeof(TextMesh)))).text;
 
 					state++;
 					buffer = 2;

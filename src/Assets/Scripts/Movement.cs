@@ -348,9 +348,8 @@ public class Movement : MonoBehaviour {
 				if(!(fame <= 100)) fame = 100;
 			}
 		} else {
-			int a = 5;
 			Vector3 v = transform.position;
-			v.x = a;
+			v.x = 5;
 			transform.position = v;
 		}
     }
